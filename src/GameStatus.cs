@@ -1,0 +1,4 @@
+public enum GameStatus
+{
+	Main, Pause, LevelFailed, LevelCompleted
+}

@@ -1,0 +1,4 @@
+public enum MainMenuStatus
+{
+	isMain, isStageSelect, isLevelSelect, isControlPanel, isQuit
+}
