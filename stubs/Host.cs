@@ -94,10 +94,11 @@ namespace UnityEngine
 		{
 			List<Collider> boxes = Live<Collider>();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-			foreach (Collider a in boxes)
+			for (int i = 0; i < boxes.Count; i++)
 			{
-				foreach (Collider b in boxes.SkipWhile(c => c != a).Skip(1))
+				for (int j = i + 1; j < boxes.Count; j++)
 				{
+					Collider a = boxes[i], b = boxes[j];
 					if ((a.isTrigger || b.isTrigger) && (a.rigidbody || b.rigidbody) && Overlap(a, b) && now.Add((a, b)) && !touching.Contains((a, b)))
 					{
 						a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => Send(m, "OnTriggerEnter", b));
