@@ -15,8 +15,8 @@ public class GameButtonScript : MonoBehaviour
 		public GameObject loadinPanel;
 	}
 	public Panels panels;
-	MonoBehaviour someJS;
-	GameObject someObject;
+	MonoBehaviour cameraFollow;
+	GameObject cameraObject;
 	public AudioClip completeAudio, failedAudio;
 	public AudioClip hornAudio;
 	public GameObject transmission, engine;
@@ -25,8 +25,8 @@ public class GameButtonScript : MonoBehaviour
 	void Start () 
 	{
 		gameManager = GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManagerScript>();
-		someObject = Camera.main.gameObject;
-		someJS = someObject.GetComponent("CamSmoothFollow") as MonoBehaviour;
+		cameraObject = Camera.main.gameObject;
+		cameraFollow = cameraObject.GetComponent("CamSmoothFollow") as MonoBehaviour;
 		// The banner shows only on pause, win or loss screens and is hidden during play.
 		AdsManager.Instance.HideBanner();
 	}
@@ -96,7 +96,7 @@ public class GameButtonScript : MonoBehaviour
 
 	void EnableCameraScript()
 	{
-		someJS.enabled = true;
+		cameraFollow.enabled = true;
 	}
 
 	public void PauseGame()
@@ -105,7 +105,7 @@ public class GameButtonScript : MonoBehaviour
 		EnablePanel(panels.pausePanel);
 		// Cancels a pending re-enable from ResumeGame so the camera script stays off while paused.
 		CancelInvoke("EnableCameraScript");
-		someJS.enabled = false;
+		cameraFollow.enabled = false;
 		panels.audioObject.SetActive(false);
 		Time.timeScale = 0;
 		Holoville.HOTween.HOTween.Pause();
@@ -131,7 +131,7 @@ public class GameButtonScript : MonoBehaviour
 		gameManager.gameStat = GameStatus.LevelFailed;
 		EnablePanel(panels.levelFailedPanel);
 		CancelInvoke("EnableCameraScript");
-		someJS.enabled = false;
+		cameraFollow.enabled = false;
 		panels.audioObject.SetActive(false);
 		Time.timeScale = 0;
 		Holoville.HOTween.HOTween.Pause();
@@ -157,7 +157,7 @@ public class GameButtonScript : MonoBehaviour
 			}
 		}
 		CancelInvoke("EnableCameraScript");
-		someJS.enabled = false;
+		cameraFollow.enabled = false;
 		panels.audioObject.SetActive(false);
 		Time.timeScale = 0;
 		Holoville.HOTween.HOTween.Pause();
