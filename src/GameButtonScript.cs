@@ -71,9 +71,7 @@ public class GameButtonScript : MonoBehaviour
 			Time.timeScale = 1;
 			// Only the stored LevelNo advances; reloading the same scene picks it up in
 			// GameManagerScript.Start.
-			int a = gameManager.levelNo;
-			a += 1;
-			PlayerPrefs.SetInt("LevelNo", a);
+			PlayerPrefs.SetInt("LevelNo", gameManager.levelNo + 1);
 			panels.loadinPanel.SetActive(true);
 			Application.LoadLevel(Application.loadedLevel);
 		}else
