@@ -124,13 +124,11 @@ public class GameManagerScript : MonoBehaviour
 	
 	public void TimeAddSub (float timeAddSub)
 	{
-		{
-			timeAS.text = Mathf.Round(timeAddSub).ToString();
-			timeAS.gameObject.SetActive(true);
-			// Negative values subtract time, as with building crashes.
-			timer += timeAddSub;
-			StartCoroutine(DisableText());
-		}
+		timeAS.text = Mathf.Round(timeAddSub).ToString();
+		timeAS.gameObject.SetActive(true);
+		// Negative values subtract time, as with building crashes.
+		timer += timeAddSub;
+		StartCoroutine(DisableText());
 	}
 
 	

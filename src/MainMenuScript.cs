@@ -186,9 +186,9 @@ public class MainMenuScript : MonoBehaviour
 	public void UnlockALL ()
 	{
 		// A count of 9 hides lock icons 0-8, matching the cap of 9 set when a level is completed.
-		PlayerPrefs.SetInt((1)+"LevelsCompleted", 9);
-		PlayerPrefs.SetInt((2)+"LevelsCompleted", 9);
-		PlayerPrefs.SetInt((3)+"LevelsCompleted", 9);
+		PlayerPrefs.SetInt(1 + "LevelsCompleted", 9);
+		PlayerPrefs.SetInt(2 + "LevelsCompleted", 9);
+		PlayerPrefs.SetInt(3 + "LevelsCompleted", 9);
 		Application.LoadLevel (0);
 	}
 
